@@ -1,0 +1,4 @@
+namespace SytaVik.AspNet
+{
+    public enum RequestSource : int { Unspecified = 0, HeadToolBarMainMenu, HeadToolBarTickMenu, CommonLinks }
+}

@@ -1,0 +1,6 @@
+namespace SytaVik.AspNet
+{
+	public sealed class XmlMenuItemRandomizer : Randomizer<XmlMenuItem>
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace SytaVik.AspNet.TradingSystem
+{
+    public interface IActionPanels
+    {
+        bool MessageCenterOpen { get; set; }
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.Web;
+using System.Web.Caching;
+
+namespace SytaVik.AspNet.TradingSystem
+{
+    public sealed class MemberCache
+    {
+        private MemberCache()
+        { }
+
+        internal const string AllMembersKey = "MemberCache_AllMembersKey";
+
+        public static void ClearAll( HttpContext context )
+        {
+            context.Cache.Remove(AllMembersKey);
+        }
+
+        public static List<CachedMember> GetAllMembers()
+        {
+            return GetAllMembers(HttpContext.Current);
+        }
+        public static List<CachedMember> GetAllMembers(HttpContext Context)
+        {
+            if (Context == null) return null;
+
+            DateTime StartTime = DateTime.Now.AddDays(1);
+
+            List<CachedMember> ret = Context.Cache[AllMembersKey] as List<CachedMember>;
+
+            if (ret == null)
+            {
+                ret = FetchAllMembers();
+                Context.Cache.Add(AllMembersKey, ret, null, StartTime,
+                    TimeSpan.Zero, CacheItemPriority.High, null);
+            }
+            return ret;
+        }
+
+        private static readonly string[] AllMembersKeyArrayWrap = { AllMembersKey };
+
+        private static List<CachedMember> FetchAllMembers()
+        {
+            List<CachedMember> output = new List<CachedMember>();
+            return output;
+        }
+    }
+}
