@@ -339,7 +339,7 @@ namespace SytaVik.AspNet
 		{
 			string strAppendedPas = AppendUrl(Page);
 			int Start = strAppendedPas.LastIndexOf("/");
-			string Consumable = strAppendedPas.Remove(0, Start);
+			string Consumable = strAppendedPas.Remove(0, Start + 1);
 
 			return AppendUrl(Directory) + Consumable;
 		}
@@ -351,11 +351,11 @@ namespace SytaVik.AspNet
 			XmlNode CreatedXmlNode = ParentXmlNode.CreateChildNode("Item");
 			string KeywordString = string.Empty;
 
-			CreatedXmlNode.SetAttribute("Guid", Guid);
-			CreatedXmlNode.SetAttribute("Text", MenuItem.Text);
-			CreatedXmlNode.SetAttribute("NavigateUrl", MenuItem.NavigateUrl);
-			CreatedXmlNode.SetAttribute("ImageUrl", MenuItem.ImageUrl);
-			CreatedXmlNode.SetAttribute("ToolTip", MenuItem.ToolTip);
+			CreatedXmlNode.SetAttribute("DynamicLinkId", Guid);
+			CreatedXmlNode.SetAttribute("LinkTitle", MenuItem.Text);
+			CreatedXmlNode.SetAttribute("ReturnUrl", MenuItem.NavigateUrl);
+			CreatedXmlNode.SetAttribute("IconUrl", MenuItem.ImageUrl);
+			CreatedXmlNode.SetAttribute("LinkDescription", MenuItem.ToolTip);
 
 			foreach (string Keyword in Keywords)
 				if (KeywordString.IsNullOrEmpty())
@@ -368,7 +368,7 @@ namespace SytaVik.AspNet
 				}
 
 			CreatedXmlNode.SetAttribute("Keywords", KeywordString);
-			CreatedXmlNode.SetAttribute("Impress", ImpressionRequired);
+			CreatedXmlNode.SetAttribute("ImpressionRequired", ImpressionRequired);
 			CreatedXmlNode.SetAttribute("Visible", Visible);
 			CreatedXmlNode.SetAttribute("Weight", 100);
 
@@ -428,17 +428,30 @@ namespace SytaVik.AspNet
 
 		public static string GenerateUrl(VirtualPage Page)
 		{
-			return SystemManager.Current.GetSiteUrl().Add("/").Add(AppendUrl(Page));
+			return SystemManager.Current.GetSiteUrl().Add("/").Add(AppendUrl(Page).Replace("~/", ""));
 		}
 
 		public static string GenerateUrl(VirtualPage Page, QueryOperator Operator, object Query)
 		{
-			return GenerateUrl(Page).Add(AppendUrl(Operator, Query, true));
+			return GenerateUrl(Page).Add("?").Add(AppendUrl(Operator, Query, true));
 		}
 
 		#endregion
 
 		#region - Properties -
+
+		/// <summary>
+		/// The host name of the current request
+		/// </summary>
+		public string Host
+		{
+			get { return HttpContext.Current.Request.Url.Host; }
+		}
+
+		public string UrlProtocol
+		{
+			get { return HttpContext.Current.Request.IsSecureConnection ? "https://" : "http://"; }
+		}
 
 		public string CommunitiesUrlRootAuto
 		{

@@ -1,0 +1,7 @@
+namespace SytaVik.AspNet
+{
+	public interface IResetable<T>
+	{
+		T Reset();
+	}
+}

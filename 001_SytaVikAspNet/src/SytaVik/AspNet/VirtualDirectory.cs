@@ -1,0 +1,4 @@
+namespace SytaVik.AspNet
+{
+	public enum VirtualDirectory : int { System = 0 }
+}

@@ -1,0 +1,4 @@
+namespace SytaVik.AspNet
+{
+	public enum VirtualHandler : int { RemoteRequestHandler = 0 }
+}

@@ -1,0 +1,4 @@
+namespace SytaVik.AspNet
+{
+	public enum VirtualPage : int { Default = 0, Activation }
+}

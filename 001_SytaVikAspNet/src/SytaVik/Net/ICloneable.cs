@@ -1,0 +1,7 @@
+namespace SytaVik.Net
+{
+	public interface ICloneable<T>
+	{
+		T Clone();
+	}
+}

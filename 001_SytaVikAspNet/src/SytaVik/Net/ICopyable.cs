@@ -1,0 +1,7 @@
+namespace SytaVik.Net
+{
+	public interface ICopyable<T>
+	{
+		T Copy(T Instance);
+	}
+}
