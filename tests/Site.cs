@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Threading;
@@ -137,6 +138,7 @@ namespace SytaVik.Tests
 					foreach (string Assembly in System.IO.Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
 						File.Copy(Assembly, Path.Combine(Directory, "bin", Path.GetFileName(Assembly)), true);
 
+					Process.Start(new ProcessStartInfo("sh", "-c 'sqlite3 App_Data/TradingCenter.sqlite < App_Data/TradingCenter.sql'") { WorkingDirectory = Directory, UseShellExecute = false }).WaitForExit();
 					host = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), "/", Directory);
 				}
 				return host;
