@@ -9,7 +9,7 @@ RUN=$ROOT/.run
 
 dotnet build SytaVikAspNet.slnx -nologo -v q
 mkdir -p web/bin "$RUN"
-for OUTPUT in 00*/bin/Debug/net48; do cp "$OUTPUT"/*.dll web/bin/; done
+for OUTPUT in 00*/bin/Debug/net48 stubs/bin/Debug/net48; do cp "$OUTPUT"/*.dll web/bin/; done
 [ -f web/App_Data/TradingCenter.sqlite ] || sqlite3 web/App_Data/TradingCenter.sqlite < web/App_Data/TradingCenter.sql
 
 cat > "$RUN/nginx.conf" <<NGINX

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Security.Principal;
 using System.Text;
 using System.Threading;
 using System.Web;
@@ -25,6 +26,7 @@ namespace SytaVik.Tests
 		public string Cookie;
 		public string HostName = "localhost";
 		public string RemoteAddress = "127.0.0.1";
+		public string User;
 	}
 
 	[Serializable]
@@ -80,6 +82,7 @@ namespace SytaVik.Tests
 		}
 
 		public override void EndOfRequest() { Ended.Set(); }
+		public override void FlushResponse(bool FinalFlush) { base.FlushResponse(FinalFlush); if (FinalFlush) Ended.Set(); }
 	}
 
 	public class Host : MarshalByRefObject
@@ -100,6 +103,8 @@ namespace SytaVik.Tests
 		public T Run<T>(Call Call, Func<T> Job)
 		{
 			HttpContext.Current = new HttpContext(new Worker(Call, new StringWriter()));
+			if (Call.User != null)
+				HttpContext.Current.User = new GenericPrincipal(new GenericIdentity(Call.User, "Forms"), new string[0]);
 			try
 			{
 				return Job();
@@ -140,6 +145,7 @@ namespace SytaVik.Tests
 
 					Process.Start(new ProcessStartInfo("sh", "-c 'sqlite3 App_Data/TradingCenter.sqlite < App_Data/TradingCenter.sql'") { WorkingDirectory = Directory, UseShellExecute = false }).WaitForExit();
 					host = (Host)ApplicationHost.CreateApplicationHost(typeof(Host), "/", Directory);
+					host.Request(new Call()); // the first request starts the application, which compiles the profile's types
 				}
 				return host;
 			}

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using System.Web.Caching;
+using SytaVik.AspNet.TradingSystem.DataAccessLayer.MembersDataComponentTableAdapters;
+using MembersRow = SytaVik.AspNet.TradingSystem.DataAccessLayer.MembersDataComponent.MembersRow;
 
 namespace SytaVik.AspNet.TradingSystem
 {
@@ -43,6 +45,21 @@ namespace SytaVik.AspNet.TradingSystem
         private static List<CachedMember> FetchAllMembers()
         {
             List<CachedMember> output = new List<CachedMember>();
+
+            using (MembersDataAdapter Members = new MembersDataAdapter())
+            {
+                foreach (MembersRow Row in Members.GetMembers().Rows)
+                    output.Add(new CachedMember(Row.MemberId, Row.AspNetUsername, Row.FavouriteSearchLocationId,
+                        Row.FeedBackPossitive, Row.FeedBackNeutral, Row.FeedBackNegative,
+                        Row.BuyerEmail, Row.AutoSendBuyerEmail, Row.AccountBalance,
+                        Row.CreatedListingsCurrent, Row.CreatedListingsTotal,
+                        Row.WatchedListingsCurrent, Row.WatchedListingsTotal,
+                        Row.CreatedListingsSuccessCurrent, Row.CreatedListingsSuccessTotal,
+                        Row.CreatedListingsFailedCurrent, Row.CreatedListingsFailedTotal,
+                        Row.WatchedListingsSuccessCurrent, Row.WatchedListingsSuccessTotal,
+                        Row.WatchedListingsFailedCurrent, Row.WatchedListingsFailedTotal));
+            }
+
             return output;
         }
     }

@@ -15,7 +15,7 @@ namespace SytaVik.AspNet.TradingSystem
 	/// <summary>
 	/// Provides a list of Members and details of member profiles
 	/// </summary>
-    public sealed class MemberManagement : Persist<MemberManagementData>
+    public sealed class MemberManagement : Management<MemberManagementData>
     {
 		//thi Instance should not be made read-only
         private static MemberManagement _Instance = null;
@@ -135,7 +135,10 @@ namespace SytaVik.AspNet.TradingSystem
 			{
                 public static void FavouriteSearchLocationId(int MemberId, int NewLocationId)
                 {
-                    throw new NotImplementedException();
+                    using (MembersDataAdapter Member = new MembersDataAdapter())
+                    {
+                        Member.UpdateFavouriteSearchLocationId(MemberId, NewLocationId);
+                    }
                 }
 			}
 
@@ -158,7 +161,10 @@ namespace SytaVik.AspNet.TradingSystem
 			{
                 public static MembersRow ProfileByMemberId(int MemberId)
                 {
-                    throw new NotImplementedException();
+                    using (MembersDataAdapter Member = new MembersDataAdapter())
+                    {
+                        return Helper.GetFirstRow(Member.GetMemberByMemberId(MemberId));
+                    }
 				}
 
 			}

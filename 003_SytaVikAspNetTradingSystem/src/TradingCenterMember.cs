@@ -5,10 +5,10 @@ using System.Web;
 using SytaVik.AspNet;
 using SytaVik.AspNet.Communities;
 using SytaVik.AspNet.TradingSystem.BusinessLogicLayer;
-using SytaVik.AspNet.TradingSystem.BusinessLogicLayer.ListingCreator;
 using SytaVik.AspNet.TradingSystem.DataAccessLayer.MembersDataComponentTableAdapters;
 using SytaVik.Net.Exceptions;
 using System.Web.Security;
+using MembersRow = SytaVik.AspNet.TradingSystem.DataAccessLayer.MembersDataComponent.MembersRow;
 
 namespace SytaVik.AspNet.TradingSystem
 {
@@ -33,7 +33,7 @@ namespace SytaVik.AspNet.TradingSystem
 			if (LoggingInMember.MembershipCreated == false)
 				LoggingInMember = TradingCenterMember.Create(UserName, Password, Account.Email, string.Empty, string.Empty);	//We created a default Profile for the User
 
-			if (FormsAuthentication.Authenticate(UserName, Password) == false)
+			if (Membership.ValidateUser(UserName, Password) == false)
 				return false;
 			else
 				return true;
@@ -120,6 +120,7 @@ namespace SytaVik.AspNet.TradingSystem
 		{
             if (MemberId.IsAtLeast(1))
             {
+                this.ListingCommon = TradingCenterMemberListingCommon.GetMember(MemberId);
                 this.ProfileCommon = TradingCenterProfileCommon.GetProfile(this.ListingCommon.UserName);
                 this.AspNetMembership = Membership.GetUser(this.ListingCommon.UserName);
                 this.UserName = this.AspNetMembership.UserName;
@@ -151,7 +152,8 @@ namespace SytaVik.AspNet.TradingSystem
 		{
             get
             {
-				return 0.0M;
+				MembersRow Row = MemberManagement.DB.Get.ProfileByMemberId(this.ProfileCommon.MemberId);
+				return Row.IsNull() ? 0.0M : Row.AccountBalance;
             }
         }
 
@@ -217,17 +219,25 @@ namespace SytaVik.AspNet.TradingSystem
 
         public string HomePhoneToString
         {
-            get { throw new NotImplementedException("Please correct this method"); } 
+            get { return PhoneToString(this.ProfileCommon.ResidentialDetails); }
         }
 
         public string MobilePhoneToString
         {
-            get { throw new NotImplementedException("Please correct this method"); }
+            get { return PhoneToString(this.ProfileCommon.SecondaryDetails); }
         }
 
         public string OtherPhoneToString
         {
-            get { throw new NotImplementedException("Please correct this method"); }
+            get { return PhoneToString(this.ProfileCommon.BusinessDetails); }
+        }
+
+        /// <summary>
+        /// The phone's country code, area code and local number, separated by spaces
+        /// </summary>
+        private static string PhoneToString(IPhoneDetails Phone)
+        {
+            return string.Join(" ", new[] { Phone.PhoneCountryCode, Phone.PhoneAreaCode, Phone.PhoneLocalNumber.ToString() }).Trim();
         }
 
 		public string SecurityAnswer { get { return this.securityAnswer; } private set { this.securityAnswer = value; } }

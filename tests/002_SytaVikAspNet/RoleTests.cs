@@ -12,6 +12,10 @@ namespace SytaVik.Tests
 		{
 			string[] Recipients = Site.Run(() =>
 			{
+				string[] Moderators = Roles.GetUsersInRole("TradingCenterModerator");
+				if (Moderators.Length > 0)
+					Roles.RemoveUsersFromRole(Moderators, "TradingCenterModerator");
+
 				MembershipCreateStatus Status;
 				foreach (string UserName in new[] { "moderator1", "moderator2" })
 				{
