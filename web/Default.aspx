@@ -1,6 +1,8 @@
-<%@ Page Language="C#" %>
+<%@ Page Language="C#" MasterPageFile="~/Site.master" Inherits="SytaVik.AspNet.TradingSystem.UI.TradingCenterPage" %>
+<%@ Register TagPrefix="TradingCenter" Namespace="SytaVik.AspNet.TradingSystem.UI.Controls" Assembly="SytaVik.AspNet.TradingSystem.UI" %>
 <%@ Import Namespace="System.Xml" %>
 <%@ Import Namespace="SytaVik.AspNet" %>
+<%@ Import Namespace="SytaVik.AspNet.TradingSystem" %>
 <%@ Import Namespace="SytaVik.Net" %>
 <script runat="server">
 	protected string CommonLinks;
@@ -19,15 +21,20 @@
 		}
 		CommonLinks = Script.ToString();
 	}
+
+	// The new user becomes a trading center member: a member record, a profile and its roles
+	protected void Register_CreatedUser(object sender, EventArgs e)
+	{
+		TradingCenterMember.Create(Register.UserName, Register.Password, Register.Email, string.Empty, string.Empty);
+	}
 </script>
-<!DOCTYPE html>
-<html>
-<head>
-	<title>Trading Center</title>
-	<script type="text/javascript" src="<%= ResolveUrl(LinkManager.DefinedFiles.TrackClickJavaScript) %>"></script>
-</head>
-<body>
-	<h1>Trading Center</h1>
+<asp:Content ContentPlaceHolderID="Main" runat="server">
 	<%= CommonLinks %>
-</body>
-</html>
+	<asp:LoginView ID="Welcome" runat="server">
+		<LoggedInTemplate><p>Welcome, <asp:LoginName ID="Name" runat="server" />.</p></LoggedInTemplate>
+	</asp:LoginView>
+	<h2>Log in</h2>
+	<TradingCenter:Login ID="Login" runat="server" />
+	<h2 id="register">Register</h2>
+	<asp:CreateUserWizard ID="Register" runat="server" OnCreatedUser="Register_CreatedUser" />
+</asp:Content>

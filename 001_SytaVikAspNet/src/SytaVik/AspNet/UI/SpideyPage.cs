@@ -1,0 +1,11 @@
+using System.Web.UI;
+
+namespace SytaVik.AspNet.UI
+{
+	/// <summary>
+	/// The site's base page
+	/// </summary>
+	public class SpideyPage : Page
+	{
+	}
+}
