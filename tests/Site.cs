@@ -124,7 +124,7 @@ namespace SytaVik.Tests
 	public static class Site
 	{
 		static Host host;
-		public static string Directory;
+		static string Directory;
 
 		public static Host Host
 		{
@@ -139,6 +139,7 @@ namespace SytaVik.Tests
 
 					Directory = Path.Combine(Path.GetTempPath(), "SytaVikSite" + Guid.NewGuid().ToString("N"));
 					Copy(Web, Web, Directory);
+					AppDomain.CurrentDomain.DomainUnload += delegate { try { System.IO.Directory.Delete(Directory, true); } catch (IOException) { } };
 					System.IO.Directory.CreateDirectory(Path.Combine(Directory, "bin"));
 					foreach (string Assembly in System.IO.Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
 						File.Copy(Assembly, Path.Combine(Directory, "bin", Path.GetFileName(Assembly)), true);
