@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using System.Web;
 using System.Web.Hosting;
+using System.Web.Security;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -164,6 +165,16 @@ namespace SytaVik.Tests
 			foreach (string Folder in System.IO.Directory.GetDirectories(From))
 				if (Array.IndexOf(new[] { "bin", "App_Data/System", "App_Data/Mail", "App_Data/TradingCenter2010" }, Folder.Substring(Web.Length + 1)) < 0)
 					Copy(Web, Folder, Path.Combine(To, Path.GetFileName(Folder)));
+		}
+
+		/// <summary>
+		/// Takes every user out of the role; called inside the site
+		/// </summary>
+		public static void EmptyRole(string Role)
+		{
+			string[] Users = Roles.GetUsersInRole(Role);
+			if (Users.Length > 0)
+				Roles.RemoveUsersFromRole(Users, Role);
 		}
 
 		public static T Run<T>(Func<T> Job) { return Host.Run(new Call(), Job); }

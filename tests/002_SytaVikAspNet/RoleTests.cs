@@ -12,9 +12,7 @@ namespace SytaVik.Tests
 		{
 			string[] Recipients = Site.Run(() =>
 			{
-				string[] Moderators = Roles.GetUsersInRole("TradingCenterModerator");
-				if (Moderators.Length > 0)
-					Roles.RemoveUsersFromRole(Moderators, "TradingCenterModerator");
+				Site.EmptyRole("TradingCenterModerator");
 
 				MembershipCreateStatus Status;
 				foreach (string UserName in new[] { "moderator1", "moderator2" })

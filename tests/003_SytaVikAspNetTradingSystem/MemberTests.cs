@@ -26,9 +26,7 @@ namespace SytaVik.Tests
 		{
 			string[] Result = Site.Run(() =>
 			{
-				string[] Administrators = Roles.GetUsersInRole("Administrator");
-				if (Administrators.Length > 0)
-					Roles.RemoveUsersFromRole(Administrators, "Administrator");
+				Site.EmptyRole("Administrator");
 
 				TradingCenterMember First = Register("first" + Guid.NewGuid().ToString("N"));
 				TradingCenterMember Second = Register("second" + Guid.NewGuid().ToString("N"));
