@@ -18,7 +18,7 @@ namespace System
 			XmlAttribute Attribute = Node.Attributes[Name];
 
 			if (Attribute == null)
-				Attribute = Node.Attributes.Append((Node as XmlDocument ?? Node.OwnerDocument).CreateAttribute(Name));
+				Attribute = Node.Attributes.Append(Node.OwnerDocument.CreateAttribute(Name));
 
 			Attribute.Value = Value == null ? string.Empty : Value.ToString();
 		}
