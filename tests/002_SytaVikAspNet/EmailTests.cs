@@ -75,6 +75,7 @@ namespace SytaVik.Tests
 			});
 			Assert.Contains("Subject: Welcome to Trading Center", Mail);
 			Assert.Contains("ActivationKey=", Mail);
+			Assert.Contains("Content-Type: text/html", Mail);
 		}
 
 		[Fact]
@@ -84,6 +85,7 @@ namespace SytaVik.Tests
 				? SentMail("contact@portal.example") : null);
 			Assert.Contains("From: \"Trading Center Contact Us\" <contact@portal.example>", Mail);
 			Assert.Contains("Subject: A member contacts the Trading Center", Mail);
+			Assert.Contains("Content-Type: text/html", Mail);
 			Assert.Contains("To: Administrators<br />From: Bob (bob, member 7)<br />Subject: Fees &lt;now&gt;<br /><br />How much?", Mail);
 		}
 	}

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Security;
 using SytaVik.AspNet;
@@ -38,15 +39,27 @@ namespace SytaVik.Tests
 		}
 
 		[Fact]
-		public void RegisteringFromAnotherMachineAwaitsActivationAndSendsTheWelcomeEmail()
+		public void RegisteringFromAnotherMachineAwaitsActivationByTheWelcomeEmailsLink()
 		{
-			string[] Result = Site.Run(new Call { RemoteAddress = "192.0.2.7" }, () =>
+			string[] Registered = Site.Run(new Call { RemoteAddress = "192.0.2.7" }, () =>
 			{
 				TradingCenterMember Member = Register("remote" + Guid.NewGuid().ToString("N"));
 				string Mail = Directory.GetFiles(HttpContext.Current.Server.MapPath("~/App_Data/Mail")).Select(File.ReadAllText).Single(Text => Text.Contains("To: " + Member.UserName + "@"));
-				return new[] { Membership.GetUser(Member.UserName).IsApproved.ToString(), Mail.Contains("ActivationKey=" + Membership.GetUser(Member.UserName).ProviderUserKey).ToString() };
+				return new[] { Member.UserName, Regex.Match(Mail, @"/Activation\.aspx\?(ActivationKey=[^>]+)>").Groups[1].Value };
 			});
-			Assert.Equal(new[] { "False", "True" }, Result);
+			Call AsMember = new Call { User = Registered[0] };
+			Func<bool> Approved = () => Membership.GetUser(HttpContext.Current.User.Identity.Name).IsApproved;
+
+			foreach (string Unknown in new[] { "", "ActivationKey=" + Guid.NewGuid(), "ActivationKey=remote" })
+				Assert.Contains("<p>The activation key is not known.</p>", Site.Request("Activation.aspx", Unknown).Text);
+			Assert.False(Site.Run(AsMember, Approved));
+
+			Answer Activated = Site.Request("Activation.aspx", Registered[1]);
+			Assert.Equal(302, Activated.Status);
+			Assert.DoesNotContain("not known", Activated.Text);
+			Assert.EndsWith("/Default.aspx", Activated.Headers["Location"]);
+			Assert.True(Site.Run(AsMember, Approved));
+			Assert.Matches("Welcome, <span[^>]*>" + Registered[0] + "<", Site.Request(new Call { Cookie = Activated.Headers["Set-Cookie"] }).Text);
 		}
 
 		[Fact]

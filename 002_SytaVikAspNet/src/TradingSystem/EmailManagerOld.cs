@@ -104,6 +104,7 @@ namespace SytaVik.AspNet.TradingSystem
 
 				HTMLTemplate.Append("</p> </body></html>");
 				EmailMessage.Body = HTMLTemplate.ToString();
+				EmailMessage.IsBodyHtml = true;
 			}
 
 			internal static void LoadContactUs(MailMessage EmailMessage, string UserName, string FirstName, int ToMemberId, string Subject, string Details, string EmailAddress, string Administrator)
@@ -146,6 +147,7 @@ namespace SytaVik.AspNet.TradingSystem
 
 				HTMLTemplate.Append("</p> </body></html>");
 				EmailMessage.Body = HTMLTemplate.ToString();
+				EmailMessage.IsBodyHtml = true;
 			}
 		}
 	}
