@@ -43,7 +43,7 @@ namespace SytaVik.AspNet
                 .Replace("\n", "&#10;");
         }
 
-        private static ScriptBuilder NewScriptBuilder = new ScriptBuilder("Standard Link");
+        private static ScriptBuilder NewScriptBuilder { get { return new ScriptBuilder("Standard Link"); } }
 
         public CommonLink(XmlNode XmlNode) : this(NewScriptBuilder, XmlNode) { }
         public CommonLink(ScriptBuilder ScriptBuilder, XmlNode XmlNode) : base(XmlNode) { this.ScriptBuilder = ScriptBuilder; }

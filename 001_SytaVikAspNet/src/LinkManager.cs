@@ -4,6 +4,7 @@ using System.Text;
 using System.Web;
 using System.Xml;
 using System.IO;
+using System.Runtime.CompilerServices;
 
 namespace SytaVik.AspNet
 {
@@ -589,6 +590,7 @@ namespace SytaVik.AspNet
 			return Instance;
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		internal static LinkManager GetInstance()
 		{
 			string XmlFileMappedPath;
@@ -605,6 +607,7 @@ namespace SytaVik.AspNet
 				else if (Instance.CheckEnvironmentSetup()) //Well the Xml File might not exist, but everything else looks fine..
 				{
 					//Update the Configuration though to take advantage of any changes to the system.
+					Instance.Persisted.ResponseXmlDoc = LoadResponseXmlData(Instance.ResponseDocFullMappedPath);
 					Instance.SaveData();
 				}
 				else
@@ -623,6 +626,7 @@ namespace SytaVik.AspNet
 		{
 			private const string SelectSingleNodeFormat = "descendant::Link[@DynamicLinkId='{0}' and @RequestSource='{1}']";
 
+			[MethodImpl(MethodImplOptions.Synchronized)]
 			public static void RecordClick(Guid DynamicLinkGuid, RequestSource RequestSource)
 			{
 				XmlDocument TemporaryXmlDocument = LinkManager.Current.ResponseXmlDoc;
@@ -671,6 +675,7 @@ namespace SytaVik.AspNet
 				RecordImpression(string.Empty, DynamicLinkGuid, RequestSource);
 			}
 
+			[MethodImpl(MethodImplOptions.Synchronized)]
 			public static void RecordImpression(string ReferingUrl, Guid DynamicLinkGuid, RequestSource RequestSource)
 			{
 				XmlDocument TemporaryXmlDocument = LinkManager.Current.ResponseXmlDoc;

@@ -29,7 +29,7 @@ namespace SytaVik.AspNet
 
 			Response.Redirect("https://" + Request.ServerVariables["SERVER_NAME"] + serverPort + Request.Url.AbsolutePath.Replace("default.aspx", "") + "?" +
 							  LinkManager.AppendUrl(QueryOperator.RedirectionIsResend, isResend.ToString(), true)
-							  + "&amp;ReturnUrl=" + "http://" + Request.ServerVariables["SERVER_NAME"] + serverPort + // that is the port
+							  + "&ReturnUrl=" + "http://" + Request.ServerVariables["SERVER_NAME"] + serverPort + // that is the port
 							  returnPath);
 		}
 

@@ -19,7 +19,7 @@ namespace SytaVik.AspNet
         public String ImageUrl { get { return MenuItem.Attributes["IconUrl"].Value; } }
         public Boolean ImpressionRequired { get { return Boolean.Parse(MenuItem.Attributes["ImpressionRequired"].Value); } }
 
-        public XmlMenuItem Clone() { return this; }
+        public XmlMenuItem Clone() { return new XmlMenuItem(this); }
         public XmlMenuItem Copy(XmlMenuItem Instance) { MenuItem = Instance.MenuItem.Clone(); return this; }
 
         #region IHasXmlNode Members

@@ -152,7 +152,7 @@ namespace SytaVik.AspNet.TradingSystem
         private CachedMember()
         { }
 
-        public CachedMember(int MemberId, string UserName,
+        public CachedMember(int MemberId, string UserName, DateTime MemberSince, DateTime MemberSinceUtc,
              int FavouriteSearchLocationId,
             int FeedBackPossitive, int FeedBackNeutral, int FeedBackNegative,
              string BuyerEmail, bool AutoSendBuyerEmail, decimal AccountBalance,

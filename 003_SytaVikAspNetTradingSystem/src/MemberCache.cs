@@ -49,7 +49,7 @@ namespace SytaVik.AspNet.TradingSystem
             using (MembersDataAdapter Members = new MembersDataAdapter())
             {
                 foreach (MembersRow Row in Members.GetMembers().Rows)
-                    output.Add(new CachedMember(Row.MemberId, Row.AspNetUsername, Row.FavouriteSearchLocationId,
+                    output.Add(new CachedMember(Row.MemberId, Row.AspNetUsername, Row.MemberSinceUtc.ToLocalTime(), Row.MemberSinceUtc, Row.FavouriteSearchLocationId,
                         Row.FeedBackPossitive, Row.FeedBackNeutral, Row.FeedBackNegative,
                         Row.BuyerEmail, Row.AutoSendBuyerEmail, Row.AccountBalance,
                         Row.CreatedListingsCurrent, Row.CreatedListingsTotal,

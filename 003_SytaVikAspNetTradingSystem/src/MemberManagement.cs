@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Web;
 using SytaVik.AspNet;
 using SytaVik.AspNet.Management;
@@ -36,7 +37,7 @@ namespace SytaVik.AspNet.TradingSystem
 		public void Reset()
 		{
 			_Instance.Persisted = new MemberManagementData();
-			this.Persisted.DataDirectory = "~/App_Data/TradingCenter2010/".Left("~/App_Data/TradingCenter2010/".LastIndexOf("/"));
+			this.Persisted.DataDirectory = "~/App_Data/TradingCenter2010/".Left("~/App_Data/TradingCenter2010/".LastIndexOf("/")) + "/MemberManagement/";
 			_Instance.SaveData();
 		}
 
@@ -74,6 +75,7 @@ namespace SytaVik.AspNet.TradingSystem
 			return WasSetup;
 		}
 
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public static MemberManagement GetInstance()
 		{
 			bool IsNull = _Instance.IsNull();

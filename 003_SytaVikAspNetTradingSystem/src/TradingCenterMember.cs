@@ -28,15 +28,18 @@ namespace SytaVik.AspNet.TradingSystem
 			if (Account.IsNull())
 				return false;
 
+			if (Membership.ValidateUser(UserName, Password) == false)
+				return false;
+
 			TradingCenterMember LoggingInMember = TradingCenterMember.GetMember(UserName);
 
 			if (LoggingInMember.MembershipCreated == false)
+			{
 				LoggingInMember = TradingCenterMember.Create(UserName, Password, Account.Email, string.Empty, string.Empty);	//We created a default Profile for the User
+				Approve(Membership.GetUser(UserName), false);	//The account was approved before; the e-mail activation is for new registrations
+			}
 
-			if (Membership.ValidateUser(UserName, Password) == false)
-				return false;
-			else
-				return true;
+			return true;
         }
 
         [RennoVan(18000110)]
@@ -318,7 +321,7 @@ namespace SytaVik.AspNet.TradingSystem
         {
             List<string> AllErrors = new List<string>();
 
-            if (this.ProfileCommon.HasErrors)
+            if (TradingCenterProfileCommon.IsNotNullOrEmpty(this.ProfileCommon) && this.ProfileCommon.HasErrors)
                 AllErrors.AddRange(ProfileCommon.Errors);
 
 			if (AspNetMembershipErrors.IsNotNull())
@@ -335,7 +338,7 @@ namespace SytaVik.AspNet.TradingSystem
             {
                 List<string> AllErrors = new List<string>();
 
-                if (TradingCenterMember.Current.IsAdministrator)
+                if (TradingCenterMember.Current.IsAdministrator && AspNetMembership.IsNotNull())
                 {
                     if (AspNetMembership.IsApproved == false)
                         AllErrors.Add("AspNet: Is Not Approved.");
@@ -351,6 +354,9 @@ namespace SytaVik.AspNet.TradingSystem
                         if (user.Email == AspNetMembership.Email)
                             TypeClashCounter++;
                     }
+
+                    if (TypeClashCounter > 0)
+                        AllErrors.Add("AspNet: Email Is Shared With " + TypeClashCounter + " Other Members.");
                 }
 
                 return AllErrors;

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Reflection;
+using System.Threading.Tasks;
 using System.Web;
 using System.Xml;
 using SytaVik.AspNet;
@@ -44,6 +46,23 @@ namespace SytaVik.Tests
 				File.Delete(HttpContext.Current.Server.MapPath("~/App_Data/System/LinkManager/LinkResponse.xml"));
 				LinkManager.Current.Reset();
 				return Counts(Link.ToString(), RequestSource.CommonLinks);
+			}));
+		}
+
+		[Fact]
+		public void ClicksAreCountedWithoutTheSettingsFileAndAllAtOnce()
+		{
+			Assert.Equal("1/1 41/1", Site.Run(() =>
+			{
+				File.Delete(HttpContext.Current.Server.MapPath("~/App_Data/System/LinkManager.config"));
+				typeof(LinkManager).GetField("Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+				Guid Link = Guid.NewGuid();
+				LinkManager.Analytics.RecordClick(Link, RequestSource.CommonLinks);
+				string Result = Counts(Link.ToString(), RequestSource.CommonLinks);
+
+				HttpContext Context = HttpContext.Current;
+				Parallel.For(0, 40, Index => { HttpContext.Current = Context; LinkManager.Analytics.RecordClick(Link, RequestSource.CommonLinks); });
+				return Result + " " + Counts(Link.ToString(), RequestSource.CommonLinks);
 			}));
 		}
 

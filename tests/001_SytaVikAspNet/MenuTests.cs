@@ -37,6 +37,7 @@ namespace SytaVik.Tests
 			Assert.DoesNotContain("<em>", Scripts[1]);
 			Assert.DoesNotContain("<div", Scripts[1]);
 			Assert.DoesNotContain("document.writeln", Scripts[2]);
+			Assert.Equal(Site.Run(() => new CommonLinkList(Nodes())[0].Generate(true, true).ToString()), Site.Run(() => new CommonLinkList(Nodes())[0].Generate(true, true).ToString()));
 		}
 
 		[Fact]
@@ -50,7 +51,7 @@ namespace SytaVik.Tests
 			XmlMenuItem Copy = new XmlMenuItem(List[1]);
 			Assert.NotSame(List[1].MenuItem, Copy.MenuItem);
 			Assert.Equal("C", Copy.Text);
-			Assert.Same(List[1], List[1].Clone());
+			Assert.NotSame(List[1].MenuItem, List[1].Clone().MenuItem);
 		}
 
 		[Fact]

@@ -27,7 +27,7 @@ namespace SytaVik.Tests
 		[Fact]
 		public void ToSecureKeepsTheReturnPathOnlyWhenLocal()
 		{
-			Assert.Equal("https://localhost/Default.aspx?RedirectionIsResend=True&amp;ReturnUrl=http://localhost/Page.aspx",
+			Assert.Equal("https://localhost/Default.aspx?RedirectionIsResend=True&ReturnUrl=http://localhost/Page.aspx",
 				Site.Run(new Call { Query = "RedirectionReturnUrl=~/Page.aspx&RedirectionIsResend=true" }, () => { new Redirect("/").ToSecure(); return HttpContext.Current.Response.RedirectLocation; }));
 			Assert.EndsWith("ReturnUrl=http://localhost/",
 				Site.Run(new Call { Query = "RedirectionReturnUrl=//elsewhere.example/" }, () => { new Redirect("/").ToSecure(); return HttpContext.Current.Response.RedirectLocation; }));

@@ -121,7 +121,7 @@ namespace SytaVik.AspNet.Security.CaptchaImage
 		{
 			try
 			{
-				Font font = new Font(this.familyName, 50);
+				Font font = new Font(familyName, 50);
 				this.familyName = familyName;
 				font.Dispose();
 			}
@@ -148,7 +148,7 @@ namespace SytaVik.AspNet.Security.CaptchaImage
 			//Set up the text font                            
 			SizeF size;
 			float fontSizeEnd = rect.Height + 1;
-			Font font;
+			Font font = null;
 			hatchBrush = new HatchBrush(HatchStyle.ZigZag, Color.LightGray, Color.White);
 			g.FillRectangle(hatchBrush, rect);
 
@@ -159,7 +159,8 @@ namespace SytaVik.AspNet.Security.CaptchaImage
 			do
 			{
 				fontSizeEnd -= 1;
-				font = new Font(System.Drawing.FontFamily.GenericSansSerif.Name, fontSizeEnd, FontStyle.Bold);
+				if (font != null) font.Dispose();
+				font = new Font(this.familyName ?? System.Drawing.FontFamily.GenericSansSerif.Name, fontSizeEnd, FontStyle.Bold);
 				size = g.MeasureString(text, font, new PointF(0, 0), StrFormat);
 			} while (size.Width > rect.Width + 20);
 
@@ -175,6 +176,7 @@ namespace SytaVik.AspNet.Security.CaptchaImage
 
 			//Draw the text
 
+			hatchBrush.Dispose();
 			hatchBrush = new HatchBrush(HatchStyle.SmallConfetti, Color.Black, Color.Black);
 
 			g.FillPath(hatchBrush, GraphicsPath);
@@ -193,6 +195,9 @@ namespace SytaVik.AspNet.Security.CaptchaImage
 			//Clean up
 			font.Dispose();
 			hatchBrush.Dispose();
+			GraphicsPath.Dispose();
+			matrix.Dispose();
+			StrFormat.Dispose();
 			g.Dispose();
 
 			//Set the image
