@@ -28,7 +28,7 @@ namespace SytaVik.Tests
 			MembershipUser User = Membership.CreateUser(UserName, "secret1", UserName + "@portal.example", null, null, true, out Status);
 
 			MailMessage Message = new MailMessage("a@portal.example", "b@portal.example");
-			typeof(EmailManagerOld).GetNestedType("Reader", BindingFlags.NonPublic).GetMethod("LoadRegistraion", BindingFlags.NonPublic | BindingFlags.Static)
+			typeof(EmailManagerOld).GetNestedType("Reader", BindingFlags.NonPublic).GetMethod("LoadRegistration", BindingFlags.NonPublic | BindingFlags.Static)
 				.Invoke(null, new object[] { Message, UserName, "Ann & <Lee>", "p<1>", UserName + "@portal.example", RequireActivation });
 
 			return new[] { Message.Subject, Message.From.ToString(), Message.To.ToString(), Message.Bcc.ToString(), Message.Body, User.ProviderUserKey.ToString(), UserName };

@@ -40,7 +40,7 @@ namespace SytaVik.AspNet.TradingSystem
 				public static bool WelcomeEmail(string UserName, string FirstName, string Password, int ToMemberId, string ToEmailAddress, bool RequireActivation)
 				{
 					MailMessage EmailMessage = new MailMessage(SiteSettings.Current.SiteEmailFromField, ToEmailAddress);
-					Reader.LoadRegistraion(EmailMessage, UserName, FirstName, Password, ToEmailAddress, RequireActivation);
+					Reader.LoadRegistration(EmailMessage, UserName, FirstName, Password, ToEmailAddress, RequireActivation);
 
 					return EmailManager.SendCompletedEmail(ToMemberId, 0, EmailMessage);
 				}
@@ -49,18 +49,18 @@ namespace SytaVik.AspNet.TradingSystem
 
 		internal class Reader
 		{
-			internal static void LoadRegistraion(MailMessage EmailMessage, string UserName, string FirstName, string Password, string EmailAddress, bool RequireActivation)
+			internal static void LoadRegistration(MailMessage EmailMessage, string UserName, string FirstName, string Password, string EmailAddress, bool RequireActivation)
 			{
 				DomainSettings DomainSettings = DomainSettings.GetSharedSettings();
 				XmlDocument XmlDocument = new XmlDocument();
 				XmlDocument.Load(AppDomain.CurrentDomain.BaseDirectory + "\\App_Data\\Email\\Body\\RegistrationEmail.xml");
 
-				XmlElement XmlnHeader = XmlDocument.DocumentElement;
-				XmlNode node_subject = XmlnHeader.ChildNodes[0].ChildNodes[0];
-				XmlNode node_body = XmlnHeader.ChildNodes[1].ChildNodes[0];
-				XmlNode node_fromEmail = XmlnHeader.ChildNodes[2].ChildNodes[0];
-				XmlNode node_fromName = XmlnHeader.ChildNodes[3].ChildNodes[0];
-				XmlNode node_sendTo = XmlnHeader.ChildNodes[4].ChildNodes[0];
+				XmlElement XmlDocumentElement = XmlDocument.DocumentElement;
+				XmlNode node_subject = XmlDocumentElement.ChildNodes[0].ChildNodes[0];
+				XmlNode node_body = XmlDocumentElement.ChildNodes[1].ChildNodes[0];
+				XmlNode node_fromEmail = XmlDocumentElement.ChildNodes[2].ChildNodes[0];
+				XmlNode node_fromName = XmlDocumentElement.ChildNodes[3].ChildNodes[0];
+				XmlNode node_sendTo = XmlDocumentElement.ChildNodes[4].ChildNodes[0];
 
 				string FromEmailAddress;
 				if (DomainSettings.DynamicEmailEnabled)
@@ -98,7 +98,7 @@ namespace SytaVik.AspNet.TradingSystem
 				HTMLBody = HTMLBody.Replace("$Password$", HttpUtility.HtmlEncode(Password));
 				HTMLBody = HTMLBody.Replace("$ResponseLink$", ResponseLink);
 				HTMLBody = HTMLBody.Replace("$TradingCenterSupport$", LinkLoader.Cache.TradingCenterSupportLink());
-				HTMLBody = HTMLBody.Replace("$TermsAndConditionsLink$", LinkLoader.Cache.TermsAndConditoinsLink());
+				HTMLBody = HTMLBody.Replace("$TermsAndConditionsLink$", LinkLoader.Cache.TermsAndConditionsLink());
 
 				HTMLTemplate.Append(HTMLBody);
 
@@ -112,12 +112,12 @@ namespace SytaVik.AspNet.TradingSystem
 				XmlDocument XmlDocument = new XmlDocument();
 				XmlDocument.Load(AppDomain.CurrentDomain.BaseDirectory + "\\App_Data\\Email\\Body\\ContactUsEmail.xml");
 
-				XmlElement XmlnHeader = XmlDocument.DocumentElement;
-				XmlNode node_subject = XmlnHeader.ChildNodes[0].ChildNodes[0];
-				XmlNode node_body = XmlnHeader.ChildNodes[1].ChildNodes[0];
-				XmlNode node_fromEmail = XmlnHeader.ChildNodes[2].ChildNodes[0];
-				XmlNode node_fromName = XmlnHeader.ChildNodes[3].ChildNodes[0];
-				XmlNode node_sendTo = XmlnHeader.ChildNodes[4].ChildNodes[0];
+				XmlElement XmlDocumentElement = XmlDocument.DocumentElement;
+				XmlNode node_subject = XmlDocumentElement.ChildNodes[0].ChildNodes[0];
+				XmlNode node_body = XmlDocumentElement.ChildNodes[1].ChildNodes[0];
+				XmlNode node_fromEmail = XmlDocumentElement.ChildNodes[2].ChildNodes[0];
+				XmlNode node_fromName = XmlDocumentElement.ChildNodes[3].ChildNodes[0];
+				XmlNode node_sendTo = XmlDocumentElement.ChildNodes[4].ChildNodes[0];
 
 				EmailMessage.Subject = node_subject.Value;
 				EmailMessage.From = new MailAddress(node_fromEmail.Value, node_fromName.Value);

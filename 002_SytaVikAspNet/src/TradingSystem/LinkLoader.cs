@@ -18,13 +18,12 @@ namespace SytaVik.AspNet.TradingSystem
 				XmlDocument XmlDocument = new XmlDocument();
 				XmlDocument.Load(AppDomain.CurrentDomain.BaseDirectory + "\\App_Data\\Email\\LinkConfig.xml");
 
-				XmlElement XmlnHeader = XmlDocument.DocumentElement;
-				XmlNode node = XmlnHeader.ChildNodes[5].ChildNodes[0];
+				XmlElement XmlDocumentElement = XmlDocument.DocumentElement;
 
-				string TO_Select = XmlnHeader.ChildNodes[5].InnerXml;
-				HttpContext.Current.Cache["EmailActivationLink"] = TO_Select;
+				string Link = XmlDocumentElement.ChildNodes[5].InnerXml;
+				HttpContext.Current.Cache["EmailActivationLink"] = Link;
 
-				return TO_Select;
+				return Link;
 			}
 
 			public static string LoginHeaderImageLink()
@@ -32,13 +31,12 @@ namespace SytaVik.AspNet.TradingSystem
 				XmlDocument XmlDocument = new XmlDocument();
 				XmlDocument.Load(AppDomain.CurrentDomain.BaseDirectory + "\\App_Data\\Email\\LinkConfig.xml");
 
-				XmlElement XmlnHeader = XmlDocument.DocumentElement;
-				XmlNode node = XmlnHeader.ChildNodes[1].ChildNodes[0];
+				XmlElement XmlDocumentElement = XmlDocument.DocumentElement;
 
-				string TO_Select = XmlnHeader.ChildNodes[1].InnerXml;
-				HttpContext.Current.Cache["LoginHeaderImageLink"] = TO_Select;
+				string Link = XmlDocumentElement.ChildNodes[1].InnerXml;
+				HttpContext.Current.Cache["LoginHeaderImageLink"] = Link;
 
-				return TO_Select;
+				return Link;
 			}
 
 			public static string SytaVikSupportLink()
@@ -46,13 +44,12 @@ namespace SytaVik.AspNet.TradingSystem
 				XmlDocument XmlDocument = new XmlDocument();
 				XmlDocument.Load(AppDomain.CurrentDomain.BaseDirectory + "\\App_Data\\Email\\LinkConfig.xml");
 
-				XmlElement XmlnHeader = XmlDocument.DocumentElement;
-				XmlNode node = XmlnHeader.ChildNodes[3].ChildNodes[0];
+				XmlElement XmlDocumentElement = XmlDocument.DocumentElement;
 
-				string TO_Select = XmlnHeader.ChildNodes[3].InnerXml;
-				HttpContext.Current.Cache["SytaVikSupportLink"] = TO_Select;
+				string Link = XmlDocumentElement.ChildNodes[3].InnerXml;
+				HttpContext.Current.Cache["SytaVikSupportLink"] = Link;
 
-				return TO_Select;
+				return Link;
 			}
 
 			public static string TradingCenterSupportLink()
@@ -60,13 +57,12 @@ namespace SytaVik.AspNet.TradingSystem
 				XmlDocument XmlDocument = new XmlDocument();
 				XmlDocument.Load(AppDomain.CurrentDomain.BaseDirectory + "\\App_Data\\Email\\LinkConfig.xml");
 
-				XmlElement XmlnHeader = XmlDocument.DocumentElement;
-				XmlNode node = XmlnHeader.ChildNodes[4].ChildNodes[0];
+				XmlElement XmlDocumentElement = XmlDocument.DocumentElement;
 
-				string TO_Select = XmlnHeader.ChildNodes[4].InnerXml;
-				HttpContext.Current.Cache["TradingCenterSupportLink"] = TO_Select;
+				string Link = XmlDocumentElement.ChildNodes[4].InnerXml;
+				HttpContext.Current.Cache["TradingCenterSupportLink"] = Link;
 
-				return TO_Select;
+				return Link;
 			}
 
 			public static string TermsAndConditionsLink()
@@ -74,13 +70,12 @@ namespace SytaVik.AspNet.TradingSystem
 				XmlDocument XmlDocument = new XmlDocument();
 				XmlDocument.Load(AppDomain.CurrentDomain.BaseDirectory + "\\App_Data\\Email\\LinkConfig.xml");
 
-				XmlElement XmlnHeader = XmlDocument.DocumentElement;
-				XmlNode node = XmlnHeader.ChildNodes[2].ChildNodes[0];
+				XmlElement XmlDocumentElement = XmlDocument.DocumentElement;
 
-				string TO_Select = XmlnHeader.ChildNodes[2].InnerXml;
-				HttpContext.Current.Cache["TermsAndConditionsLink"] = TO_Select;
+				string Link = XmlDocumentElement.ChildNodes[2].InnerXml;
+				HttpContext.Current.Cache["TermsAndConditionsLink"] = Link;
 
-				return TO_Select;
+				return Link;
 			}
 
 			public static string LogInLink()
@@ -88,13 +83,12 @@ namespace SytaVik.AspNet.TradingSystem
 				XmlDocument XmlDocument = new XmlDocument();
 				XmlDocument.Load(AppDomain.CurrentDomain.BaseDirectory + "\\App_Data\\Email\\LinkConfig.xml");
 
-				XmlElement XmlnHeader = XmlDocument.DocumentElement;
-				XmlNode node = XmlnHeader.ChildNodes[6].ChildNodes[0];
+				XmlElement XmlDocumentElement = XmlDocument.DocumentElement;
 
-				string TO_Select = XmlnHeader.ChildNodes[6].InnerXml;
-				HttpContext.Current.Cache["LogInLink"] = TO_Select;
+				string Link = XmlDocumentElement.ChildNodes[6].InnerXml;
+				HttpContext.Current.Cache["LogInLink"] = Link;
 
-				return TO_Select;
+				return Link;
 			}
 
 			public static string CommonHeaderImage()
@@ -102,13 +96,12 @@ namespace SytaVik.AspNet.TradingSystem
 				XmlDocument XmlDocument = new XmlDocument();
 				XmlDocument.Load(AppDomain.CurrentDomain.BaseDirectory + "\\App_Data\\Email\\LinkConfig.xml");
 
-				XmlElement XmlnHeader = XmlDocument.DocumentElement;
-				XmlNode node = XmlnHeader.ChildNodes[0].ChildNodes[0];
+				XmlElement XmlDocumentElement = XmlDocument.DocumentElement;
 
-				string TO_Select = XmlnHeader.ChildNodes[0].InnerXml;
-				HttpContext.Current.Cache["CommonHeaderImage"] = TO_Select;
+				string Link = XmlDocumentElement.ChildNodes[0].InnerXml;
+				HttpContext.Current.Cache["CommonHeaderImage"] = Link;
 
-				return TO_Select;
+				return Link;
 			}
 		} //End Of Load Class
 
@@ -122,7 +115,7 @@ namespace SytaVik.AspNet.TradingSystem
 					return HttpContext.Current.Cache["CommonHeaderImage"].ToString();
 			}
 
-			internal static string TermsAndConditoinsLink()
+			internal static string TermsAndConditionsLink()
 			{
 				if (HttpContext.Current.Cache["TermsAndConditionsLink"] == null)
 					return Load.TermsAndConditionsLink();
