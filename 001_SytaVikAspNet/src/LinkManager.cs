@@ -338,11 +338,11 @@ namespace SytaVik.AspNet
 
 		public static string AppendUrl(VirtualDirectory Directory, VirtualPage Page)
 		{
-			string strAppendedPas = AppendUrl(Page);
-			int Start = strAppendedPas.LastIndexOf("/");
-			string Consumable = strAppendedPas.Remove(0, Start + 1);
+			string PageUrl = AppendUrl(Page);
+			int Start = PageUrl.LastIndexOf("/");
+			string PageName = PageUrl.Remove(0, Start + 1);
 
-			return AppendUrl(Directory) + Consumable;
+			return AppendUrl(Directory) + PageName;
 		}
 
 		#region - XmlMenuItem Methods -
@@ -458,9 +458,9 @@ namespace SytaVik.AspNet
 		{
 			get
 			{
-				if (Host == "www.portal.example".ToLower())
+				if (Host == "www.portal.example")
 				{
-					return SystemManager.Current.BuildSiteUrl().ToString().TrimEnd(char.Parse("/")).Add("/");
+					return SystemManager.Current.BuildSiteUrl().ToString().TrimEnd('/').Add("/");
 				}
 				else if (HttpContext.Current.Request.IsLocal && HttpContext.Current.Request.IsSecureConnection)
 				{
@@ -519,22 +519,22 @@ namespace SytaVik.AspNet
 				return System.StringExtensions.DecodeUrl(NameValueCollection.ToString());
 
 			string OperatorString = QueryOperator.ToString();
-			string HashedOperatorStringAmpersand = AmpersandEncoded.Add(OperatorString.ToString());
+			string EncodedAmpersandOperatorString = AmpersandEncoded.Add(OperatorString);
 			string HashedOperatorString = OperatorString.GetHashCode().ToString();
 			string EncodedAmpersandHashedOperatorString = AmpersandEncoded.Add(OperatorString).GetHashCode().ToString();
 
 			return (NameValueCollection[HashedOperatorString] ??
 						   NameValueCollection[EncodedAmpersandHashedOperatorString] ??
 						   NameValueCollection[OperatorString] ??
-						   NameValueCollection[HashedOperatorStringAmpersand]).OrOnNullOrEmpty(DefaultValue);
+						   NameValueCollection[EncodedAmpersandOperatorString]).OrOnNullOrEmpty(DefaultValue);
 		}
 
-		public static XmlDocument LoadResponseXmlData(string XPath)
+		public static XmlDocument LoadResponseXmlData(string MappedPath)
 		{
 			Instance.ResponseXmlDoc = new XmlDocument();
 
-			if (XPath.IsNotNullOrEmpty() && File.Exists(XPath))
-				Instance.ResponseXmlDoc.Load(XPath);
+			if (MappedPath.IsNotNullOrEmpty() && File.Exists(MappedPath))
+				Instance.ResponseXmlDoc.Load(MappedPath);
 			else
 				Instance.ResponseXmlDoc = InitializeResponseXmlFile();
 
