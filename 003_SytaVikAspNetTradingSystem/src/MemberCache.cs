@@ -27,14 +27,14 @@ namespace SytaVik.AspNet.TradingSystem
         {
             if (Context == null) return null;
 
-            DateTime StartTime = DateTime.Now.AddDays(1);
+            DateTime ExpirationTime = DateTime.Now.AddDays(1);
 
             List<CachedMember> ret = Context.Cache[AllMembersKey] as List<CachedMember>;
 
             if (ret == null)
             {
                 ret = FetchAllMembers();
-                Context.Cache.Add(AllMembersKey, ret, null, StartTime,
+                Context.Cache.Add(AllMembersKey, ret, null, ExpirationTime,
                     TimeSpan.Zero, CacheItemPriority.High, null);
             }
             return ret;

@@ -150,8 +150,7 @@ namespace SytaVik.AspNet.TradingSystem
 				{
 					if (table != null && table.Rows.Count > 0)
 					{
-						MembersRow SingleRow = table.Rows[0] as MembersRow;
-						return SingleRow;
+						return table.Rows[0] as MembersRow;
 					}
 					else
 						return null;
@@ -177,7 +176,7 @@ namespace SytaVik.AspNet.TradingSystem
 				{
 					using (MembersDataAdapter Member = new MembersDataAdapter())
 					{
-                        return (int)Member.InsertMember(UserName, System.Web.Security.Membership.ApplicationName, DateTime.Now.ToUniversalTime());
+                        return Member.InsertMember(UserName, System.Web.Security.Membership.ApplicationName, DateTime.Now.ToUniversalTime());
 					}
 				}
 			}

@@ -14,8 +14,8 @@ namespace SytaVik.AspNet.TradingSystem
 
         public bool MessageCenterOpen
         {
-            get { return bool.Parse((GetPropertyValue("MessageCenterOpen")).ToString()); }
-            set { SetPropertyValue("MessageCenterOpen", value); }
+            get { return bool.Parse(GetPropertyValue(ProfilePropertyKey.MessageCenterOpen).ToString()); }
+            set { SetPropertyValue(ProfilePropertyKey.MessageCenterOpen, value); }
         }
 
         #endregion

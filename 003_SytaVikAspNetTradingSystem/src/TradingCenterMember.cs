@@ -205,7 +205,7 @@ namespace SytaVik.AspNet.TradingSystem
 		/// <summary>
 		/// Obtains type <see>TradingCenterProfileCommon</see>
 		/// </summary>
-		public TradingCenterProfileCommon ProfileCommon { get { return this.member; } set { member = value; } }
+		public TradingCenterProfileCommon ProfileCommon { get { return this.profile; } set { profile = value; } }
 
 		/// <summary>
 		/// Obtains type <see>MembershipUser</see>
@@ -348,15 +348,15 @@ namespace SytaVik.AspNet.TradingSystem
 
                     //Let's check how many members there are with the same email address linked
                     MembershipUserCollection Members = Membership.GetAllUsers();
-                    int TypeClashCounter = -1;
+                    int SharedEmailCounter = -1;
                     foreach (MembershipUser user in Members)
                     {
                         if (user.Email == AspNetMembership.Email)
-                            TypeClashCounter++;
+                            SharedEmailCounter++;
                     }
 
-                    if (TypeClashCounter > 0)
-                        AllErrors.Add("AspNet: Email Is Shared With " + TypeClashCounter + " Other Members.");
+                    if (SharedEmailCounter > 0)
+                        AllErrors.Add("AspNet: Email Is Shared With " + SharedEmailCounter + " Other Members.");
                 }
 
                 return AllErrors;
@@ -367,7 +367,7 @@ namespace SytaVik.AspNet.TradingSystem
 
         private bool securityEnabled = false;	//Once RoleManagement is Enabled
 		private bool membershipCreated = false;
-        private TradingCenterProfileCommon member = null;
+        private TradingCenterProfileCommon profile = null;
         private MembershipUser membership = null;
         private TradingCenterMemberListingCommon listing = null;
         private string password;
